@@ -1,0 +1,13 @@
+namespace MojaPierwszaGraMonoGame
+{
+    enum TypKwadryki
+    {
+        Nieznany,
+        ŚciętyStożek,
+        Walec,
+        Stożek,
+        Dysk,
+        Koło,
+        Sfera
+    }
+}
