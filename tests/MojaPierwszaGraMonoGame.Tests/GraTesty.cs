@@ -18,7 +18,8 @@ namespace MojaPierwszaGraMonoGame.Tests
 {
     public class GraTesty
     {
-        // Records efekt.World after every Update and the back buffer after every Draw of Game1.
+        // Records efekt.World after every Update of Game1, and the back buffer of the first frame
+        // that Game1 draws.
         class Rejestrator : DrawableGameComponent
         {
             public List<Matrix> światy = new List<Matrix>();
@@ -33,6 +34,7 @@ namespace MojaPierwszaGraMonoGame.Tests
 
             public override void Draw(GameTime gameTime)
             {
+                if (obraz != null) return;
                 var pp = GraphicsDevice.PresentationParameters;
                 obraz = new Color[pp.BackBufferWidth * pp.BackBufferHeight];
                 GraphicsDevice.GetBackBufferData(obraz);
