@@ -44,7 +44,7 @@ namespace MojaPierwszaGraMonoGame
 
             // Rebuilds the projection from the new viewport proportions, so the globe does not
             // stretch. For example, a 1280x720 viewport gives an aspect ratio of about 1.78.
-            efekt.Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver2, graphics.GraphicsDevice.Viewport.AspectRatio, 1f, 100f);
+            efekt.Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver2, graphics.GraphicsDevice.Viewport.AspectRatio, 0.1f, 100f);
         }
         /// <summary>
         /// Allows the game to perform any initialization it needs to before starting to run.
@@ -71,7 +71,7 @@ namespace MojaPierwszaGraMonoGame
                 // The camera sits one unit from the origin on +Z and looks at it, with Y as up.
                 efekt.View = Matrix.CreateLookAt(new Vector3(0.0f, 0.0f, 1.0f), Vector3.Zero, Vector3.Up);  //dalej w stronę gracza +1
 
-                efekt.Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver2, graphics.GraphicsDevice.Viewport.AspectRatio, 1f, 100f);
+                efekt.Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver2, graphics.GraphicsDevice.Viewport.AspectRatio, 0.1f, 100f);
 
 
 

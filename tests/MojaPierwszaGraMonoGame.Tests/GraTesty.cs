@@ -111,6 +111,10 @@ namespace MojaPierwszaGraMonoGame.Tests
                 var pp = gra.GraphicsDevice.PresentationParameters;
                 Color środek = rejestrator.obraz[pp.BackBufferHeight / 2 * pp.BackBufferWidth + pp.BackBufferWidth / 2];
                 Assert.True(środek.R + środek.G + środek.B > 300, "środek: " + środek);
+                // From one unit away the whole sphere reaches 0.504 of the half-height; its half
+                // beyond the origin alone reaches only 0.45.
+                Color brzeg = rejestrator.obraz[pp.BackBufferHeight / 2 * pp.BackBufferWidth + pp.BackBufferWidth / 2 - (int)(0.48f * pp.BackBufferHeight / 2)];
+                Assert.True(brzeg.R + brzeg.G + brzeg.B > 60, "brzeg: " + brzeg);
                 Assert.Equal(Color.Black, rejestrator.obraz[0]);
             }
         }
@@ -156,7 +160,7 @@ namespace MojaPierwszaGraMonoGame.Tests
                 Uruchom(gra, "windowsize 900 300");
 
                 Assert.Equal(new Rectangle(0, 0, 900, 300), gra.GraphicsDevice.Viewport.Bounds);
-                var oczekiwane = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver2, 3f, 1f, 100f);
+                var oczekiwane = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver2, 3f, 0.1f, 100f);
                 Assert.True(Bliskie(Efekt(gra).Projection, oczekiwane, 1e-5f), "Projection: " + Efekt(gra).Projection);
             }
         }
