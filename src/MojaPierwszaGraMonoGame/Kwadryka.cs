@@ -72,7 +72,7 @@ namespace MojaPierwszaGraMonoGame
 
         public static Kwadryka StwórzStożek(GraphicsDevice gd, float promieńDolny, float położeniePodstawy, float wysokość, int liczbaSekcji, Color kolor)
         {
-            return StwórzKwadrykę(gd, 0, promieńDolny, położeniePodstawy, wysokość, liczbaSekcji, kolor);
+            return StwórzKwadrykę(gd, promieńDolny, 0, położeniePodstawy, wysokość, liczbaSekcji, kolor);
         }
 
         public static Kwadryka StwórzDysk(GraphicsDevice gd, float promieńWewnętrzny, float promieńZewnętrzny, float położeniePodstawy, int liczbaSekcji, Color kolor)
@@ -178,8 +178,8 @@ namespace MojaPierwszaGraMonoGame
                     for (int i = 0; i <= liczbaSekcjiNaRównoleżnikach; i++) // dodawanie indeksów pasma drugiego i innych nieparzystych 
                     {
                         int n = 2 * i + m * (liczbaSekcjiNaRównoleżnikach + 1);
-                        tablicaIndeksów.Add(n + 1);
-                        tablicaIndeksów.Add(n + 2 * (liczbaSekcjiNaRównoleżnikach + 1));
+                        tablicaIndeksów.Add(n);
+                        tablicaIndeksów.Add(n + 2 * (liczbaSekcjiNaRównoleżnikach + 1) + 1);
                     }
                 }
             }
