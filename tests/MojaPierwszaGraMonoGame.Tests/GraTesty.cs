@@ -109,11 +109,12 @@ namespace MojaPierwszaGraMonoGame.Tests
                 Uruchom(gra);
 
                 var pp = gra.GraphicsDevice.PresentationParameters;
-                Color środek = rejestrator.obraz[pp.BackBufferHeight / 2 * pp.BackBufferWidth + pp.BackBufferWidth / 2];
+                int nrŚrodka = pp.BackBufferHeight / 2 * pp.BackBufferWidth + pp.BackBufferWidth / 2;
+                Color środek = rejestrator.obraz[nrŚrodka];
                 Assert.True(środek.R + środek.G + środek.B > 300, "środek: " + środek);
                 // From one unit away the whole sphere reaches 0.504 of the half-height; its half
                 // beyond the origin alone reaches only 0.45.
-                Color brzeg = rejestrator.obraz[pp.BackBufferHeight / 2 * pp.BackBufferWidth + pp.BackBufferWidth / 2 - (int)(0.48f * pp.BackBufferHeight / 2)];
+                Color brzeg = rejestrator.obraz[nrŚrodka - (int)(0.48f * pp.BackBufferHeight / 2)];
                 Assert.True(brzeg.R + brzeg.G + brzeg.B > 60, "brzeg: " + brzeg);
                 Assert.Equal(Color.Black, rejestrator.obraz[0]);
             }
