@@ -22,21 +22,21 @@ namespace MojaPierwszaGraMonoGame
         private VertexBuffer buforWerteksów = null;
         private IndexBuffer buforIndeksów = null;
 
-        public SferaZBuforemIndeksow(GraphicsDevice gd, float promień, int liczbeSekcjiNaRównoleżnikach, int liczbaSekcjiNaPołudnikach, Color kolor)
+        public SferaZBuforemIndeksow(GraphicsDevice gd, float promień, int liczbaSekcjiNaRównoleżnikach, int liczbaSekcjiNaPołudnikach, Color kolor)
         {
             this.gd = gd;
             this.promień = promień;
-            this.liczbaSekcjiNaRównoleżnikach = liczbeSekcjiNaRównoleżnikach;
+            this.liczbaSekcjiNaRównoleżnikach = liczbaSekcjiNaRównoleżnikach;
             this.liczbaSekcjiNaPołudnikach = liczbaSekcjiNaPołudnikach;
 
-            int liczbaWerteksów = (liczbeSekcjiNaRównoleżnikach + 1) * (liczbaSekcjiNaPołudnikach + 1);
+            int liczbaWerteksów = (liczbaSekcjiNaRównoleżnikach + 1) * (liczbaSekcjiNaPołudnikach + 1);
             List<VertexPositionNormalTextureColor> tablicaWerteksów =
                 new List<VertexPositionNormalTextureColor>(liczbaWerteksów);
 
 
             // dodawanie do tablicy nastpnych kolejnych werteksów pasm pomiędzy południkami
             double kąt_pomiędzy_południkami = Math.PI / liczbaSekcjiNaPołudnikach;
-            double kąt_pomiędzy_równoleżnikami = 2.0 * Math.PI / liczbeSekcjiNaRównoleżnikach;
+            double kąt_pomiędzy_równoleżnikami = 2.0 * Math.PI / liczbaSekcjiNaRównoleżnikach;
             double kąt_poł;
             double kąt_ró;
             for (int nr_poł = 0; nr_poł <= liczbaSekcjiNaPołudnikach; nr_poł++)
@@ -45,11 +45,9 @@ namespace MojaPierwszaGraMonoGame
                 float z = (float)(promień * (Math.Cos(kąt_poł)));                // udział promienia kuli na oś Z
                 float promień_równoleżnika = (float)(promień * (Math.Sin(kąt_poł))); // w połowie długości promienia kuli, kula jest najbardziej "roztrzepana" 
 
-                for (int nr_ró = 0; nr_ró <= liczbeSekcjiNaRównoleżnikach; nr_ró++)
+                for (int nr_ró = 0; nr_ró <= liczbaSekcjiNaRównoleżnikach; nr_ró++)
                 {
                     kąt_ró = nr_ró * kąt_pomiędzy_równoleżnikami;
-
-                    int idWerteksu = nr_ró + nr_poł * (liczbeSekcjiNaRównoleżnikach + 1);
 
                     Vector3 położenie = new Vector3(promień_równoleżnika * (float)Math.Cos(kąt_ró), -promień_równoleżnika * (float)Math.Sin(kąt_ró), z);
                     Vector3 normalny = Vector3.Normalize(położenie);
@@ -62,14 +60,14 @@ namespace MojaPierwszaGraMonoGame
             // dodawanie do tablicy indeksów werteksów w odpowiedniej kolejności 
             // tak żeby mogły one zostać narysowane za pomocą schematu Triangle Strip 
 
-            int liczbaIndeksówNaJednoPołudnikowePasmo = 2 * (liczbeSekcjiNaRównoleżnikach + 1);
+            int liczbaIndeksówNaJednoPołudnikowePasmo = 2 * (liczbaSekcjiNaRównoleżnikach + 1);
             int liczbaWszystkichIndeksów = liczbaIndeksówNaJednoPołudnikowePasmo * liczbaSekcjiNaPołudnikach;
             List<int> tablicaIndeksów = new List<int>(liczbaWszystkichIndeksów);
 
             for (int i = 0; i < liczbaWszystkichIndeksów / 2; i++)
             {
                 tablicaIndeksów.Add(i);
-                tablicaIndeksów.Add(i + (liczbeSekcjiNaRównoleżnikach + 1));
+                tablicaIndeksów.Add(i + (liczbaSekcjiNaRównoleżnikach + 1));
             }
 
             ZbudujBuforIndeksów(tablicaIndeksów.ToArray());
